@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using HarmonyLib;
 
 namespace PotatoShopTweaks
@@ -20,6 +21,10 @@ namespace PotatoShopTweaks
         // Speed and Walk snapshot-and-reapply.
         private static readonly FieldInfo ExtraSpeedField =
             AccessTools.Field(typeof(Worker), "m_ExtraSpeedMultiplier");
+
+        // What Speed last wrote to each worker, since any other value is unscaled.
+        private static readonly ConditionalWeakTable<Worker, StrongBox<Stats>> Written =
+            new ConditionalWeakTable<Worker, StrongBox<Stats>>();
 
         [HarmonyPatch]
         internal static class Speed
@@ -43,33 +48,34 @@ namespace PotatoShopTweaks
                     return;
                 }
                 Stats now = Read(__instance);
+                StrongBox<Stats> last = Written.GetOrCreateValue(__instance);
                 float speed = Plugin.WorkerWorkSpeed.Value;
                 float walk = Plugin.WorkerWalkSpeed.Value;
 
-                // Each field is rewritten only when the evaluated method changed it since the
-                // snapshot. Otherwise a value already divided on an earlier call would be divided
-                // again and keep shrinking. Zero or negative multipliers are ignored, so nothing
-                // is divided by zero.
+                // Each field is rewritten when the evaluated method changed it since the snapshot,
+                // or it is not the value last written, as on a fresh worker. Otherwise a value
+                // already divided on an earlier call would be divided again and keep shrinking.
+                // Zero or negative multipliers are ignored, so nothing is divided by zero.
                 if (speed > 0f && speed != 1f)
                 {
-                    if (now.Restock != __state.Restock)
+                    if (now.Restock != __state.Restock || now.Restock != last.Value.Restock)
                     {
                         // With a restock time of 2.0 and a speed of 2.0, this gives 1.0.
-                        __instance.m_RestockTime = now.Restock / speed;
+                        __instance.m_RestockTime = last.Value.Restock = now.Restock / speed;
                     }
-                    if (now.Scan != __state.Scan)
+                    if (now.Scan != __state.Scan || now.Scan != last.Value.Scan)
                     {
-                        __instance.m_ScanItemTime = now.Scan / speed;
+                        __instance.m_ScanItemTime = last.Value.Scan = now.Scan / speed;
                     }
-                    if (now.Change != __state.Change)
+                    if (now.Change != __state.Change || now.Change != last.Value.Change)
                     {
-                        __instance.m_GiveChangeTime = now.Change / speed;
+                        __instance.m_GiveChangeTime = last.Value.Change = now.Change / speed;
                     }
                 }
 
-                if (walk > 0f && walk != 1f && now.Walk != __state.Walk)
+                if (walk > 0f && walk != 1f && (now.Walk != __state.Walk || now.Walk != last.Value.Walk))
                 {
-                    SetWalk(__instance, now.Walk * walk);
+                    SetWalk(__instance, last.Value.Walk = now.Walk * walk);
                 }
             }
 

@@ -51,6 +51,9 @@ public class WorkersTests
                 new[] { guest.m_RestockTime, guest.m_ScanItemTime, guest.m_GiveChangeTime, guest.WalkSpeedMultiplier });
             CoopSession.IsHost = true;
             Assert.Equal(1f, Hire().m_RestockTime);
+            // Evaluated values equal to those kept as a guest are scaled all the same.
+            guest.PickTask();
+            Assert.Equal(new[] { 1f, 3f }, new[] { guest.m_RestockTime, guest.WalkSpeedMultiplier });
         }
         finally
         {
