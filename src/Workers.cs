@@ -147,7 +147,7 @@ namespace PotatoShopTweaks
             {
                 // With a null worker, nothing is pushed and the Finalizer does nothing.
                 __state = worker != null ? worker.GetWorkerData() : null;
-                if ((object)__state != null)
+                if (__state != null)
                 {
                     Scaled.Push(__state);
                 }
@@ -155,7 +155,7 @@ namespace PotatoShopTweaks
 
             private static void Finalizer(WorkerData __state)
             {
-                if ((object)__state != null)
+                if (__state != null)
                 {
                     Scaled.Pop(__state);
                 }
